@@ -57,8 +57,10 @@ public class MinotroScript : MonoBehaviour
     {
         // Players flagged 1 by the player-count menu are removed at start, and their heart is
         // shown off.
+        Heart = true;
         if(PlayerPrefs.GetInt(PlayName)== 1)
         {
+            Heart = false;
             HeartSP.sprite = HeartOff;
             Destroy(gameObject);
         }
@@ -88,7 +90,6 @@ public class MinotroScript : MonoBehaviour
                 GetComponent<Animator>().runtimeAnimatorController = animations[animatium].pink;
                 break;
         }
-        Heart = true;
         SecondHeart = false;
 
     }
@@ -224,6 +225,7 @@ public class MinotroScript : MonoBehaviour
             else
             {
                 //Muerte definitiva
+                Heart = false;
                 HeartSP.sprite = HeartOff;
                 Destroy(this.gameObject);
             }
