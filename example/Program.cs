@@ -36,13 +36,14 @@ static class Program
         }
         Click(m => m.EnterGame());
         var players = Object.FindObjectsOfType<MinotroScript>().Take(2).ToArray();
-        // Player one waits for what falls; player two walks to and fro and jumps. From 30 s on,
-        // both walk off the ground.
+        // Player one goes under what falls and hops now and then; player two walks to and fro and
+        // jumps. From 30 s on, both walk off the ground.
         for (int frame = 0; frame < 4000 && players.Any(p => Engine.InPlay(p.gameObject)); frame++)
         {
             var falling = Object.FindObjectsOfType<PowersUp>().Where(p => p.transform.position.y < 4).Select(p => p.transform.position.x);
             Steer(players[0], frame > 1500 ? 9 : falling.Any() ? System.Math.Clamp(falling.First(), -4.5f, 4.5f) : -2.5f);
             Steer(players[1], frame > 1500 ? -9 : frame / 200 % 2 == 0 ? 3.5f : -3.5f);
+            Input.SetKey(players[0].up.ToString(), frame % 150 < 5);
             Input.SetKey(players[1].up.ToString(), frame % 100 < 30);
             Play(1);
         }

@@ -153,7 +153,7 @@ public static class Engine
             foreach (var routine in routines.ToList().Where(r => r.due <= time + 0.0001f))
             {
                 routines.Remove(routine);
-                if (objects.Contains(routine.owner.gameObject)) Resume(routine.owner, routine.steps);
+                if (Live().Contains(routine.owner.gameObject)) Resume(routine.owner, routine.steps);
             }
             objects.RemoveAll(destroyed.Contains);
             destroyed.Clear();
