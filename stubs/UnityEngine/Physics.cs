@@ -127,10 +127,8 @@ public static class Physics2D
         var pairs = colliders.SelectMany((a, i) => colliders.Skip(i + 1).Select(b => (a, b)))
             .Where(p => (p.a.isTrigger || p.b.isTrigger) && p.a.gameObject != p.b.gameObject && Overlap(p.a.bounds, p.b.bounds)).ToList();
         foreach (var (a, b) in pairs.Where(p => !touching.Contains(p)))
-        {
-            foreach (var behaviour in a.gameObject.components.OfType<MonoBehaviour>().ToList()) Engine.Send(behaviour, "OnTriggerEnter2D", b);
-            foreach (var behaviour in b.gameObject.components.OfType<MonoBehaviour>().ToList()) Engine.Send(behaviour, "OnTriggerEnter2D", a);
-        }
+            foreach (var (obj, other) in new[] { (a.gameObject, b), (b.gameObject, a) })
+                foreach (var behaviour in obj.components.OfType<MonoBehaviour>().ToList()) Engine.Send(behaviour, "OnTriggerEnter2D", other);
         touching = pairs.Where(p => Overlap(p.a.bounds, p.b.bounds)).ToHashSet();
     }
 }
