@@ -130,8 +130,8 @@ public class MinotroScript : MonoBehaviour
             {
                 SecondHeartSP.sprite = HeartOff;
             }
-            // The first heart only ever turns off through the death path, which destroys the
-            // object.
+            // The first heart only ever turns off where the player is removed: at start when
+            // flagged, or in the death path.
             if(Heart)
             {
                 HeartSP.sprite = HeartOn;
