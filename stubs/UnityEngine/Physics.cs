@@ -62,14 +62,12 @@ public static class Physics2D
     const float gravity = -9.81f;
     static HashSet<(Collider2D, Collider2D)> touching = new();
 
-    static List<Collider2D> Colliders() => Engine.Live().SelectMany(o => o.components.OfType<Collider2D>()).ToList();
-
     /// <summary>The nearest collider on a layer of the mask whose bounds the ray crosses within distance.</summary>
     public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
     {
         var hit = new RaycastHit2D();
         float nearest = float.MaxValue;
-        foreach (var collider in Colliders().Where(c => (layerMask & 1 << c.gameObject.layer) != 0))
+        foreach (var collider in Object.FindObjectsOfType<Collider2D>().Where(c => (layerMask & 1 << c.gameObject.layer) != 0))
         {
             var box = collider.bounds;
             float enter = 0, leave = distance;
@@ -98,7 +96,7 @@ public static class Physics2D
 
     internal static void Step()
     {
-        var colliders = Colliders();
+        var colliders = Object.FindObjectsOfType<Collider2D>();
         foreach (var body in Object.FindObjectsOfType<Rigidbody2D>())
         {
             body.velocity += body.force;
