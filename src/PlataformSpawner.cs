@@ -13,7 +13,7 @@ public class PlataformSpawner : MonoBehaviour
     /// </summary>
     public static Vector2 PlatformPosicion = new Vector2 (0,7);
     int randomPlatform;
-    float temp;
+    float firstPlatformX;
     Vector2 PowerUpPosicion = new Vector2(0, 8);
     public static float speed = .03f;
     // Start is called before the first frame update
@@ -34,14 +34,14 @@ public class PlataformSpawner : MonoBehaviour
             randomPlatform = Random.Range(0, Plataforms.Length);
             Instantiate(Plataforms[randomPlatform], PlatformPosicion, new Quaternion(0, 0, 0, 0));
 
-            temp = PlatformPosicion.x;
+            firstPlatformX = PlatformPosicion.x;
             randomPlatform = Random.Range(0, Plataforms.Length);
-            // The second platform goes on the wider side of the first. E.g. temp = -2 gives 7.5 >
-            // 3.5, so x is drawn from 3.5..5.5, which keeps the two at least 5.5 apart.
-            if(5.5f - temp > 5.5f + temp){
-                PlatformPosicion.x = Random.Range(temp+5.5f,5.5f);
+            // The second platform goes on the wider side of the first. E.g. firstPlatformX = -2 gives
+            // 7.5 > 3.5, so x is drawn from 3.5..5.5, which keeps the two at least 5.5 apart.
+            if(5.5f - firstPlatformX > 5.5f + firstPlatformX){
+                PlatformPosicion.x = Random.Range(firstPlatformX+5.5f,5.5f);
             }else{
-                PlatformPosicion.x = Random.Range(-5.5f,temp-5.5f);
+                PlatformPosicion.x = Random.Range(-5.5f,firstPlatformX-5.5f);
             }
             PowerUpPosicion.x = PlatformPosicion.x;
             Instantiate(Plataforms[randomPlatform], PlatformPosicion, new Quaternion(0, 0, 0, 0));
