@@ -107,7 +107,7 @@ public class MinotroScript : MonoBehaviour
 
         // Standing on a moving platform pushes the player by moveSpeedOnPlatform each frame, in
         // the direction of the platform's "Left" or "Right" tag.
-        if (IsMoved())
+        if (IsOnMovingPlatform())
         {
             Debug.Log(status);
             if (status == "Left")
@@ -176,8 +176,8 @@ public class MinotroScript : MonoBehaviour
         else
             GetComponent<Animator>().SetBool("Walking", false);
 
-        // The ray drawn here has the same length IsGrounded and IsMoved use: half the collider
-        // height plus extraHeight, cast from the centre.
+        // The ray drawn here has the same length IsGrounded and IsOnMovingPlatform use: half the
+        // collider height plus extraHeight, cast from the centre.
         Debug.DrawRay(transform.position, Vector2.down * (cc2D.bounds.extents.y + extraHeight));
     }
 
@@ -191,7 +191,7 @@ public class MinotroScript : MonoBehaviour
     /// Stores the hit platform's tag in status as a side effect; status keeps its last value when
     /// nothing is hit.
     /// </summary>
-    bool IsMoved()
+    bool IsOnMovingPlatform()
     {
         RaycastHit2D raycasthit = Physics2D.Raycast(transform.position,
             Vector2.down, cc2D.bounds.extents.y + extraHeight, MovementPlatform);
