@@ -32,7 +32,7 @@ public class Plataforma : MonoBehaviour
         // Moves by speed units every frame, e.g. 0.03 a frame, so the fall rate follows frame
         // rate.
         rb2D.MovePosition(new Vector2(rb2D.position.x, rb2D.position.y - speed));
-        // Removed below y = -6.
+        // Removed at y = -6 or below.
         if (rb2D.position.y <= -6)
         {
             Destroy(this.gameObject);
